@@ -98,7 +98,8 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// Along the axis of least overlap, and that part of the velocity is zeroed.
+		/// Along the axis of least overlap; that part of the velocity is zeroed, and friction (Unity's
+		/// default 0.4) slows the other part by at most 0.4 times the speed zeroed.
 		/// </summary>
 		static void PushOut(Rigidbody2D body, BoxCollider2D mine, BoxCollider2D solid) {
 			Vector2 o = mine.Overlap(solid), d = mine.Center - solid.Center;
@@ -106,12 +107,14 @@ namespace UnityEngine {
 				return;
 			if (o.x < o.y) {
 				body.transform.position += new Vector3(d.x < 0 ? -o.x : o.x, 0);
-				body.velocity.x = 0;
+				body.velocity = new Vector2(0, Slowed(body.velocity.y, body.velocity.x));
 			} else {
 				body.transform.position += new Vector3(0, d.y < 0 ? -o.y : o.y);
-				body.velocity.y = 0;
+				body.velocity = new Vector2(Slowed(body.velocity.x, body.velocity.y), 0);
 			}
 		}
+
+		static float Slowed(float along, float stopped) => Math.Sign(along) * Math.Max(Math.Abs(along) - 0.4f * Math.Abs(stopped), 0);
 
 		/// <summary>
 		/// OnTriggerEnter2D or OnTriggerExit2D goes to the behaviours of both objects, each given the other's collider.
