@@ -85,6 +85,8 @@ public class CutsceneCamControl : MonoBehaviour {
 
         // Dialogues is indexed by point, so it needs at least as many entries as Points.
         SoundController.Instance.PlayDialogue(Dialogues[currentPointIndex]);
+        if (OnTriggerAudioClips != null)
+            OnTriggerAudioClips(currentPointIndex);
 
         yield return new WaitForSeconds (stayTime);
 
