@@ -49,10 +49,9 @@ public class CompanionFollow : MonoBehaviour {
         // camera.
         xOffset = Mathf.Lerp(xOffset, the_playerTransform.position.x - transform.position.x, xOffsetInterpolation) + xOffsetAdd;
 
-        // yOffset uses xDistance and xOffset uses yDistance, so each field scales the other axis.
-        yOffset = (InputController.vAxis2*xDistance);
+        yOffset = (InputController.vAxis2*yDistance);
 
-        xOffset = (InputController.hAxis2 * yDistance);
+        xOffset = (InputController.hAxis2 * xDistance);
     }
 
 
