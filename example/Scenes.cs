@@ -96,7 +96,7 @@ public static class Scenes {
 		Set(player.AddComponent<PlayerMove>(), ("hMinVelocity", 0.5f), ("hMaxVelocity", 5f), ("vMaxVelocity", 15f), ("hMaxAerialVelocity", 5f),
 			("hInterpolationValue", 0.2f), ("hAerialInterpolationValue", 0.1f), ("jumpForce", 4f), ("forceFall", 2f),
 			("wallJumpHorizontalAmount", 2f), ("wallJumpVerticalAmount", 2f), ("walljumpFallingVerticalForceBoostFactor", 1.5f),
-			("walljumpCooldown", 0.5f), ("wallJumpForceAddFrames", 5), ("foot", foot), ("rightHand", hands[0]), ("rightHand2", hands[1]),
+			("walljumpCooldown", 1f), ("wallJumpForceAddFrames", 5), ("foot", foot), ("rightHand", hands[0]), ("rightHand2", hands[1]),
 			("HitgroundAudio", new AudioClip("hit_ground", 0.2f)), ("JumpAudio", new AudioClip("jump", 0.3f)));
 
 		GameObject companion = Make("Companion", -1, 2, "Companion");

@@ -1,40 +1,26 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-public class RuleTests {
-
-	static void Frames(int count) {
-		for (int i = 0; i < count; i++)
-			Engine.RunFrame();
-	}
+public class RuleTests : Play {
 
 	[Fact]
 	public void InputControllerZeroesTheDeadZoneAndHoldsAPressForItsWindow() {
-		SceneManager.AddScene("input_test", () => {
-			InputController input = new GameObject("InputController").AddComponent<InputController>();
-			input.minVertInput = input.minHozInput = 0.2f;
-			input.aToleranceFrames = 5;
-		});
-		SceneManager.LoadScene("input_test");
-		Input.ReleaseAll();
-		Input.SetAxis("Horizontal", 0.2f);
+		Load("level_0");
+		Pad(null, "Horizontal", 0.2f);
 		Input.SetAxis("Vertical2", -0.5f);
-		Frames(1);
+		Run(1);
 		Assert.Equal(0, InputController.hAxis);
 		Assert.Equal(-0.5f, InputController.vAxis2);
 		Assert.False(InputController.xboxADown);
 
-		Input.SetButton("xboxA", true);
-		Frames(1);
+		Pad("xboxA");
+		Run(1);
 		Assert.True(InputController.xboxA && InputController.xboxADown);
-		Input.SetButton("xboxA", false);
-		Frames(5);
+		Pad();
+		Run(5);
 		Assert.True(InputController.xboxADown && !InputController.xboxA);
-		Frames(2);
+		Run(2);
 		Assert.False(InputController.xboxADown);
 	}
 
