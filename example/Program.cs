@@ -44,7 +44,8 @@ bool Readable(string part) {
 }
 
 static string Status() {
-	string status = "frame " + Time.frameCount + " scene " + SceneManager.GetActiveScene().name + " camera " + Show(Camera.main.transform.position);
+	string scene = SceneManager.GetActiveScene().name;
+	string status = "frame " + Time.frameCount + " scene " + scene + " camera " + Show(Camera.main.transform.position);
 	GameObject player = GameObject.FindGameObjectWithTag("Player");
 	if (player)
 		status += " player " + Show(player.transform.position) + " velocity " + Show(player.GetComponent<Rigidbody2D>().velocity)
@@ -54,7 +55,7 @@ static string Status() {
 	GameObject companion = GameObject.FindGameObjectWithTag("Companion");
 	if (companion)
 		status += " companion " + Show(companion.transform.position);
-	if (SceneManager.GetActiveScene().name == "level_0")
+	if (scene == "level_0")
 		status += " LevelNotes " + (GameObject.Find("LevelNotes") ? "active" : "inactive");
 	GameObject overlay = GameObject.Find("GameOverOverlay(Clone)");
 	if (overlay)

@@ -58,7 +58,7 @@ public static class Scenes {
 		Make("OverlayCanvas", 0, 0);
 
 		GameObject camera = Make("Main Camera", 0, 0.5f, "MainCamera");
-		camera.transform.position = new Vector3(0, 0.5f, -10);
+		camera.transform.localPosition.z = -10;
 		camera.AddComponent<Camera>();
 		camera.AddComponent<AudioSource>();
 		return camera;
@@ -87,9 +87,7 @@ public static class Scenes {
 		player.AddComponent<Rigidbody2D>();
 		Box(player, 0.8f, 1);
 		player.AddComponent<Animator>();
-		FootCheck foot = Make("Foot", 0, -0.5f, parent: player).AddComponent<FootCheck>();
-		foot.groundLayers = 1 << GroundLayer;
-		Set(foot, ("circleRadius", 0.1f));
+		FootCheck foot = Set(Make("Foot", 0, -0.5f, parent: player).AddComponent<FootCheck>(), ("groundLayers", (LayerMask)(1 << GroundLayer)), ("circleRadius", 0.1f));
 		HandCheck[] hands = new HandCheck[2];
 		for (int i = 0; i < 2; i++)
 			hands[i] = Set(Make("Hand" + i, 0.45f, 0.25f - 0.5f * i, parent: player).AddComponent<HandCheck>(), ("wallLayers", (LayerMask)(1 << WallLayer)), ("circleRadius", 0.1f));

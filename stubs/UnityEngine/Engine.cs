@@ -30,10 +30,9 @@ namespace UnityEngine {
 			Broadcast("FixedUpdate");
 			Physics2D.Step();
 			Broadcast("Update");
-			foreach (Coroutine c in coroutines.ToList()) {
-				if (c.Stopped || c.Due)
-					coroutines.Remove(c);
-				if (!c.Stopped && c.Due)
+			foreach (Coroutine c in coroutines.Where(c => c.Stopped || c.Due).ToList()) {
+				coroutines.Remove(c);
+				if (!c.Stopped)
 					c.Step();
 			}
 			foreach (Object o in toDestroy.ToList())
