@@ -116,6 +116,7 @@ public class PlayerMove : MonoBehaviour {
                     UpdateVectorsGrounded();
                     CheckJump();
                     CheckStanding();
+                    CheckAirborne();
                     Move();
 
                     break;

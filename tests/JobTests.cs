@@ -28,7 +28,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void JumpRisesFallsFastPastThePeakAndLandsKeepingItsSpeed() {
+	public void JumpRisesFallsFastPastThePeakAndLandsKeepingItsSpeedButNotFromMidAirOffALedge() {
 		Load("level_0");
 		Run(5);
 		Press("xboxA", 0, "Horizontal", 1);
@@ -45,6 +45,13 @@ public class JobTests : Play {
 		Run(3);
 		Assert.True(Velocity.x > 4);
 		Assert.Matches("jump[\\s\\S]*hit_ground", log.ToString());
+
+		Load("level_0");
+		Put(6, 3);
+		Pad(null, "Horizontal", 1);
+		Run(25);
+		Press("xboxA", 5, "Horizontal", 1);
+		Assert.True(!Grounded && Velocity.y < 0);
 	}
 
 	[Fact]
