@@ -73,7 +73,7 @@ public class CutsceneCamControl : MonoBehaviour {
 
 
 
-        if (InputController.xboxA) {
+        if (Input.GetButtonDown ("xboxA")) {
 
             SceneManager.LoadScene(SceneToLoad);
 

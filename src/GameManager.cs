@@ -81,7 +81,7 @@ public class GameManager : MonoBehaviour {
 		if (playerMove != null) {
 
 			// Restart is only offered while a player exists in the scene and is dead.
-			if (!playerMove.alive && InputController.xboxA) {
+			if (!playerMove.alive && Input.GetButtonDown ("xboxA")) {
 				
 				SceneManager.LoadScene (SceneManager.GetActiveScene ().name);
 
