@@ -10,7 +10,7 @@ public class KillTrigger : MonoBehaviour {
 
 	void OnTriggerEnter2D(Collider2D other) {
 
-		if (other.gameObject.tag == "Player") {
+		if (other.gameObject.tag == "Player" && other.gameObject.GetComponent<PlayerMove> ().alive) {
 			
 			other.gameObject.GetComponent<PlayerMove> ().Die ();
 			GameManager.Instance.TriggerGameOver ();
