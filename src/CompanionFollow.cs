@@ -38,7 +38,7 @@ public class CompanionFollow : MonoBehaviour {
 
         if (waypointRoutine == null) {
 
-            waypointRoutine = StartCoroutine(SetNextWaypoint(GetNextWaypointOffset()));
+            waypointRoutine = StartCoroutine(SetNextWaypoint(GetNextWaypoint()));
 
         }
 
@@ -55,9 +55,9 @@ public class CompanionFollow : MonoBehaviour {
     }
 
 
-    IEnumerator SetNextWaypoint(Vector2 offset) {
+    IEnumerator SetNextWaypoint(Vector2 waypoint) {
 
-        currentWaypoint = offset;
+        currentWaypoint = waypoint;
 
         yield return new WaitForSeconds(secondsToWait);
 
@@ -70,7 +70,7 @@ public class CompanionFollow : MonoBehaviour {
     /// 4 the point lies about 2.8 to 3.3 across and 2.3 to 2.9 up or down from the player plus
     /// offset, each side picked by a coin flip.
     /// </summary>
-    Vector2 GetNextWaypointOffset() {
+    Vector2 GetNextWaypoint() {
 
         return new Vector2(0, 0) {
 
