@@ -107,14 +107,14 @@ public class GameManager : MonoBehaviour {
 	/// Sets alpha to zero, then raises it by step each frame until it reaches targetAlpha; a step
 	/// of zero or less never ends the loop.
 	/// </summary>
-	IEnumerator FadeIn(Image i, float targetAlpha, float step) {
+	IEnumerator FadeIn(Image image, float targetAlpha, float step) {
 
 
-		i.color = new Color (i.color.r, i.color.g, i.color.b, 0);
+		image.color = new Color (image.color.r, image.color.g, image.color.b, 0);
 
-		while (i.color.a < targetAlpha) {
+		while (image.color.a < targetAlpha) {
 
-			i.color = new Color (i.color.r, i.color.g, i.color.b, i.color.a + step);
+			image.color = new Color (image.color.r, image.color.g, image.color.b, image.color.a + step);
 
 			yield return null;
 

@@ -80,9 +80,9 @@ public class SoundController : MonoBehaviour {
 
     }
 
-    public void PlayDialogue(AudioClip c) {
+    public void PlayDialogue(AudioClip clip) {
 
-        talk_audiosource.clip = c;
+        talk_audiosource.clip = clip;
         talk_audiosource.loop = false;
         talk_audiosource.Play();
 
