@@ -228,7 +228,7 @@ public class PlayerMove : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// StartMoving is never set as a state in the code shown.
+	/// Nothing sets the StartMoving state, so this never runs.
 	/// </summary>
 	void StartMoving() {
 
